@@ -1,0 +1,89 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.SceneManagement;
+
+public class menuManager : MonoBehaviour {
+
+	public AudioClip menuTapSfx;
+	
+	private GameObject objectTapped;
+	private RaycastHit hitInfo;
+	private Ray ray;
+	
+	void Awake(){
+		Time.timeScale=1f;
+		AudioListener.volume=1f;
+		objectTapped=null;
+		PlayerPrefs.SetInt("soundEnabled",1);
+	}
+
+	void Start(){
+		Heyzap.HeyzapAds.Start ("YOUR_HEYZAP_PUBLISHER_ID", 0);
+		Heyzap.HZVideoAd.Fetch();
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
+	}
+
+	void Update () {
+		inputManager();
+
+		if(Input.GetKey(KeyCode.Escape)){
+			if(Heyzap.HZVideoAd.IsAvailable())
+			{Heyzap.HZVideoAd.Show();}
+			else if(AppLovin.HasPreloadedInterstitial())
+			{AppLovin.ShowInterstitial();}
+			else{Heyzap.HZInterstitialAd.Show();}
+			StartCoroutine(quitLevel("quit"));
+		}
+	}
+	
+	void inputManager(){
+		if(Input.touches.Length>0 && Input.touches[0].phase == TouchPhase.Ended){
+			ray=Camera.main.ScreenPointToRay(Input.touches[0].position);}
+		else if(Input.GetMouseButtonUp(0)){
+			ray=Camera.main.ScreenPointToRay(Input.mousePosition);
+		}
+		else{return;}
+
+		if(Physics.Raycast(ray,out hitInfo)){
+			objectTapped=hitInfo.transform.gameObject;
+			switch (objectTapped.name){
+			case "MenuButton_01":
+				StartCoroutine(loadLevel("levelselect"));
+				break;
+			case "MenuButton_02":
+				Application.OpenURL("https://play.google.com/store/apps/details?id=com.garlalia.medieval.battle");
+				break;
+			case "MenuButton_03":
+				Application.OpenURL("https://play.google.com/store/apps/developer?id=Garlalia+Apps+%26+Games");
+				break;
+			case "MenuButton_04":
+				StartCoroutine(loadLevel("howtoplay"));
+				break;
+			}
+		}
+	}
+	
+	IEnumerator loadLevel(string _level){
+		playSfx(menuTapSfx);
+		objectTapped.transform.localScale=new Vector3(6.8f,0.001f,2.2f);
+		nowLoading.canFade=true;
+		yield return new WaitForSeconds (0.5f);
+		 SceneManager.LoadScene (_level);
+	}
+
+	IEnumerator quitLevel(string _level){
+		playSfx(menuTapSfx);
+		nowLoading.canFade=true;
+		yield return new WaitForSeconds (0.5f);
+		SceneManager.LoadScene (_level);
+	}
+
+	void playSfx(AudioClip _sfx){
+		GetComponent<AudioSource>().clip = _sfx;
+		if(!GetComponent<AudioSource>().isPlaying){
+			GetComponent<AudioSource>().Play();
+		}
+	}
+	
+
+}
