@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ButtonStateManager : MonoBehaviour {
+
+	public string levelName;
+	public int levelGoldTime;
+}

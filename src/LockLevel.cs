@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LockLevel : MonoBehaviour {
+
+	public static int levels = 10;
+}
