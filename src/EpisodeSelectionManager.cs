@@ -127,7 +127,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 	
 	string convertLevelIntNumberToFormattedString( int _levelIntNumber ){
 		string response = string.Empty;
-		if( _levelIntNumber < 20 ){
+		if( _levelIntNumber < 10 ){
 			response = "0" + _levelIntNumber.ToString();
 		}
 		else{
@@ -196,8 +196,8 @@ public class EpisodeSelectionManager : MonoBehaviour {
 			for( int i = 1; i < 21; i++ ){
 				
 				// Same padding rule as convertLevelIntNumberToFormattedString: a leading zero is
-				// added below 20, not below 10, so 9 becomes "09" and 20 stays "20".
-				if( i < 20 ){ output = "0" + i.ToString(); }
+				// added below 10, so 9 becomes "09" while 12 and 20 stay "12" and "20".
+				if( i < 10 ){ output = "0" + i.ToString(); }
 				else{ output = i.ToString(); }
 			
 				if( objectHit.name == "__button_" + output ){

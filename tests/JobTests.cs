@@ -82,6 +82,15 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void campaignTwoMissionAboveNineLoadsItsLevel(){
+		run("load campaign2", "wait 1.3", "tap __button_12");
+		Assert.Equal("Operation 12 (12)", find<TextMesh>("MissionName").text);
+		run("tap StartButton", "wait 0.6");
+		Assert.Equal("campaign_Two_level_12-c#", PlayerPrefs.GetString("levelToLoad"));
+		Assert.Equal("campaign_Two_level_12-c#", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void gameplayTimeIsSavedEveryFiveSeconds(){
 		run("load campaign1", "wait 11");
 		Assert.InRange(PlayerPrefs.GetFloat("totalGameplayTime"), 9.9f, 10.2f);
