@@ -210,8 +210,9 @@ public static class Program {
 		buildTroop("Bomber", troopMover.troopType.strong, troopMover.troopType.aerial, 4);
 		buildTroop("Tank", troopMover.troopType.weak, troopMover.troopType.grounded, -4);
 		GameObject music = make("Music", 0, 0, 0);
-		music.AddComponent<AudioSource>().enabled = false;
-		music.GetComponent<AudioSource>().clip = new AudioClip("music", 60);
+		AudioSource musicSource = music.AddComponent<AudioSource>();
+		musicSource.clip = new AudioClip("music", 60);
+		musicSource.enabled = false;
 		music.AddComponent<musicPlayer>();
 	}
 
