@@ -27,7 +27,7 @@ public class levelselectmanager : MonoBehaviour {
 	void Update () {
 		inputManager();
 
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(Heyzap.HZVideoAd.IsAvailable())
 			{Heyzap.HZVideoAd.Show();}
 			else if(AppLovin.HasPreloadedInterstitial())

@@ -26,7 +26,7 @@ public class menuManager : MonoBehaviour {
 	void Update () {
 		inputManager();
 
-		if(Input.GetKey(KeyCode.Escape)){
+		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(Heyzap.HZVideoAd.IsAvailable())
 			{Heyzap.HZVideoAd.Show();}
 			else if(AppLovin.HasPreloadedInterstitial())

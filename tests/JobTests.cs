@@ -2,6 +2,7 @@
 // with the example's commands through the Unity stand-in's frames and input.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +25,11 @@ public class JobTests {
 		return output;
 	}
 
+	/// <summary> The ads shown in what was printed, the SDK's start lines left out. </summary>
+	static int adsShown(StringWriter output){
+		return output.ToString().Split('\n').Count(line => line.StartsWith("[ad]") && !line.Contains("started"));
+	}
+
 	static T find<T>(string name) where T : Component {
 		return GameObject.Find(name).GetComponent<T>();
 	}
@@ -41,6 +47,9 @@ public class JobTests {
 		Assert.Equal("levelselect", Application.loadedLevelName);
 		run("load menu", "escape", "wait 0.6");
 		Assert.Equal("quit", Application.loadedLevelName);
+		output = captureOutput();
+		run("load menu", "escape", "escape", "escape", "wait 0.6");
+		Assert.Equal(1, adsShown(output));
 	}
 
 	[Fact]
@@ -49,6 +58,9 @@ public class JobTests {
 		Assert.Equal("scene7", Application.loadedLevelName);
 		run("load levelselect", "escape", "wait 0.6");
 		Assert.Equal("menu", Application.loadedLevelName);
+		StringWriter output = captureOutput();
+		run("load levelselect", "escape", "escape", "escape", "wait 0.6");
+		Assert.Equal(1, adsShown(output));
 	}
 
 	[Fact]

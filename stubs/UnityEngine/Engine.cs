@@ -34,11 +34,13 @@ namespace UnityEngine {
 	public static class Input {
 		static bool mouseUp;
 		static readonly List<KeyCode> keys = new List<KeyCode>();
+		/// <summary> The keys down in the frame before, so that a key held on reads as pressed only once. </summary>
+		static readonly List<KeyCode> keysBefore = new List<KeyCode>();
 		public static Touch[] touches { get; private set; } = new Touch[0];
 		public static Vector3 mousePosition { get; private set; }
 
 		public static bool GetMouseButtonUp(int button){ return button == 0 && mouseUp; }
-		public static bool GetKey(KeyCode key){ return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key){ return keys.Contains(key) && !keysBefore.Contains(key); }
 
 		public static void queueMouseUp(Vector3 screenPoint){
 			mousePosition = screenPoint;
@@ -54,6 +56,8 @@ namespace UnityEngine {
 		internal static void clear(){
 			mouseUp = false;
 			touches = new Touch[0];
+			keysBefore.Clear();
+			keysBefore.AddRange(keys);
 			keys.Clear();
 		}
 	}
