@@ -69,7 +69,7 @@ public class EpisodeSelectionManager : MonoBehaviour {
 	
 	void Awake() {
 		
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		Time.timeScale = 1.0f;			// reset from possible paused
 		AudioListener.volume = 1.0f; 	// reset from possible pause
 		

@@ -18,7 +18,7 @@ public class menuManager : MonoBehaviour {
 	}
 
 	void Start(){
-		Heyzap.HeyzapAds.Start ("YOUR_HEYZAP_PUBLISHER_ID", 0);
+		Heyzap.HeyzapAds.Start ("YOUR_HEYZAP_PUBLISHER_ID", Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
 		Heyzap.HZVideoAd.Fetch();
 		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 	}
