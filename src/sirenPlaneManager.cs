@@ -11,7 +11,7 @@ public class sirenPlaneManager : MonoBehaviour {
 
 	void Update () {
 		GetComponent<Renderer>().material.color=new Color(
-			(GetComponent<Renderer>()).material.color.r,
+			GetComponent<Renderer>().material.color.r,
 			GetComponent<Renderer>().material.color.g,
 			GetComponent<Renderer>().material.color.b,
 		Mathf.PingPong(Time.time/1.3f,0.8f/2.0f));

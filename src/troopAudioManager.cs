@@ -8,7 +8,7 @@ public class troopAudioManager : MonoBehaviour {
 	private AudioClip currentSfx;
 
 	void Awake(){
-		currentSfx=tauntArray[(Random.Range(0,tauntArray.Length))];
+		currentSfx=tauntArray[Random.Range(0,tauntArray.Length)];
 	}
 
 

@@ -136,5 +136,3 @@ namespace UnityEngine {
 		}
 	}
 }
-
-namespace UnityEngine.UI { }
